@@ -1,0 +1,265 @@
+using Autodesk.AutoCAD.ApplicationServices;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.Runtime;
+using Autodesk.Windows;
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Windows;
+using System.Windows.Input;
+using System.Windows.Interop;
+using System.Windows.Media.Imaging;
+using Application = Autodesk.AutoCAD.ApplicationServices.Core.Application;
+using ComponentManager = Autodesk.Windows.ComponentManager;
+using Exception = System.Exception;
+using HostApplicationServices = Autodesk.AutoCAD.DatabaseServices.HostApplicationServices;
+using Registry = Autodesk.AutoCAD.Runtime.Registry;
+using RegistryKey = Autodesk.AutoCAD.Runtime.RegistryKey;
+
+namespace Autodesk.RasterDesign.RibbonRes
+{
+    /// <summary>
+    /// Builds the help entry as soon as it loads, but inserts it into the host's help button only
+    /// once the host has filled that button.
+    /// </summary>
+    internal class RibbonResArx : IExtensionApplication
+    {
+        private EventHandler idleEvent;
+        private bool mbIsZeroDoc;
+        public void Initialize()
+        {
+            RDHelpMenu.LoadHelpMenu();
+            this.idleEvent = new EventHandler(this.Application_Idle);
+            Application.Idle += this.idleEvent;
+
+            // Tracks whether no drawing is open, so a change between zero and some documents can
+            // re-arm the idle hook.
+            this.mbIsZeroDoc = (Application.DocumentManager.Count == 0);
+            Application.DocumentManager.DocumentActivated += this.DocumentManager_DocumentActivated;
+            Application.DocumentManager.DocumentToBeDestroyed += this.DocumentManager_DocumentToBeDestroyed;
+        }
+
+        private void Application_Idle(object sender, EventArgs e)
+        {
+            // The insert waits until the host fills its help button; unhooking after success makes
+            // this run once per arming.
+            if (RDHelpMenu.isACADHelpMenuLoaded())
+            {
+                RDHelpMenu.AddMenuItemToAppFrame();
+                Application.Idle -= this.idleEvent;
+            }
+        }
+
+        private void DocumentManager_DocumentActivated(object sender, DocumentCollectionEventArgs e)
+        {
+            // Moving from no documents to one, or losing the active document, re-arms the insert;
+            // AddMenuItemToAppFrame skips it if the root item is still present.
+            if ((e.Document != null) && this.mbIsZeroDoc)
+            {
+                this.mbIsZeroDoc = false;
+                Application.Idle += this.idleEvent;
+            }
+            else if ((Application.DocumentManager.MdiActiveDocument == null) && !this.mbIsZeroDoc)
+            {
+                this.mbIsZeroDoc = true;
+                Application.Idle += this.idleEvent;
+            }
+        }
+
+        private void DocumentManager_DocumentToBeDestroyed(object sender, DocumentCollectionEventArgs e)
+        {
+            // Count still includes the closing document, so 1 means the last open document is
+            // closing.
+            if (Application.DocumentManager.Count == 1)
+            {
+                this.mbIsZeroDoc = true;
+                Application.Idle += this.idleEvent;
+            }
+        }
+
+        public void Terminate()
+        {
+        }
+    }
+
+    internal class RDHelpMenu
+    {
+        private static string sTextRoot;
+        private static string sTextHelp;
+        private static string sTextHomePage;
+        private static string sTextAbout;
+        private static RibbonMenuItem itemRoot;
+        /// <summary>
+        /// The host's help button counts as loaded once it has any items.
+        /// </summary>
+        public static bool isACADHelpMenuLoaded()
+        {
+            return ComponentManager.HelpButton.Items.Count > 0;
+        }
+
+        public static void LoadHelpMenu()
+        {
+            itemRoot = new RibbonMenuItem();
+            RibbonMenuItem ribbonMenuItem = new RibbonMenuItem();
+            RibbonMenuItem ribbonMenuItem2 = new RibbonMenuItem();
+            RibbonMenuItem ribbonMenuItem3 = new RibbonMenuItem();
+            itemRoot.Items.Add(ribbonMenuItem);
+            itemRoot.Items.Add(ribbonMenuItem2);
+            itemRoot.Items.Add(ribbonMenuItem3);
+            // Must run before the Text assignments below, which read these fields.
+            LoadResString();
+            itemRoot.Text = sTextRoot;
+            ribbonMenuItem.Text = sTextHelp;
+            ribbonMenuItem2.Text = sTextHomePage;
+            ribbonMenuItem3.Text = sTextAbout;
+            itemRoot.ToolTip = "";
+            ribbonMenuItem.ToolTip = "";
+            ribbonMenuItem2.ToolTip = "";
+            ribbonMenuItem3.ToolTip = "";
+            ribbonMenuItem.Image = getImageByIcon(Ribbon.RibbonResource.AeciHelp16);
+            ribbonMenuItem.LargeImage = getImageByIcon(Ribbon.RibbonResource.AeciHelp32);
+            // A missing or relative help path leaves the item without a HelpSource instead of
+            // failing the whole load.
+            try
+            {
+                string helpDocPath = getHelpDocPath();
+                if (!string.IsNullOrEmpty(helpDocPath))
+                {
+                    Uri helpSource = new Uri(helpDocPath);
+                    ribbonMenuItem.HelpSource = helpSource;
+                }
+            }
+            catch (Exception)
+            {
+            }
+            // RDCommand dispatches on the leading word; the text after the first space is opened
+            // as the link.
+            RDCommand commandHandler = new RDCommand("_BROWSER http://www.vendor.example/rasterdesignuser ");
+            ribbonMenuItem2.CommandHandler = commandHandler;
+            ribbonMenuItem2.Image = getImageByIcon(Ribbon.RibbonResource.AeciWww16);
+            ribbonMenuItem2.LargeImage = getImageByIcon(Ribbon.RibbonResource.AeciWww32);
+            RDCommand commandHandler2 = new RDCommand("_IABOUT ");
+            ribbonMenuItem3.CommandHandler = commandHandler2;
+        }
+
+        public static void AddMenuItemToAppFrame()
+        {
+            RibbonItemCollection items = ComponentManager.HelpButton.Items;
+            // The idle hook can fire again after document changes; this check keeps a single copy
+            // of the entry.
+            if (items.Contains(itemRoot))
+            {
+                return;
+            }
+            // Scans from the end for the last separator and inserts before it; with none, appends.
+            // Example: [A, Sep, B] puts the entry at 1, giving [A, Entry, Line, Sep, B].
+            int num = items.Count;
+            bool flag = false;
+            while (num > 0)
+            {
+                num--;
+                if (items[num] is RibbonSeparator)
+                {
+                    flag = true;
+                    break;
+                }
+            }
+            if (!flag)
+            {
+                num = items.Count;
+            }
+            items.Insert(num, itemRoot);
+            RibbonSeparator item = new RibbonSeparator
+            {
+                SeparatorStyle = RibbonSeparatorStyle.Line
+            };
+            items.Insert(num + 1, item);
+        }
+
+        private static void LoadResString()
+        {
+            sTextHelp = Ribbon.RibbonResource.HelpMenu_Help;
+            sTextRoot = Ribbon.RibbonResource.HelpMenu_RootItem;
+            sTextHomePage = Ribbon.RibbonResource.HelpMenu_HomePage;
+            sTextAbout = Ribbon.RibbonResource.HelpMenu_About;
+        }
+
+        private static string getHelpDocPath()
+        {
+            try
+            {
+                string subKeyName = HostApplicationServices.Current.UserRegistryProductRootKey;
+                subKeyName += "\\Applications\\AeciRibbonRes";
+                RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(subKeyName, false);
+                if (registryKey != null)
+                {
+                    string text = registryKey.GetValue("LOADER", "") as string;
+                    if (!string.IsNullOrEmpty(text))
+                    {
+                        // Keeps the folder of the LOADER path, backslash included, and adds the
+                        // help file: "C:\A\B\x.dll" gives "C:\A\B\Help\ard_main.chm". With no
+                        // backslash the folder is empty, and the relative result makes new Uri
+                        // throw in LoadHelpMenu.
+                        text = Path.Combine(text.Substring(0, text.LastIndexOf("\\", StringComparison.Ordinal) + 1), "Help\\ard_main.chm");
+                        return text;
+                    }
+                }
+                return "";
+            }
+            catch (Exception)
+            {
+                return "";
+            }
+        }
+
+        private static BitmapSource getImageByIcon(System.Drawing.Icon ico)
+        {
+            // Converts at the icon's own size, so the 16 and 32 resources keep their pixel sizes.
+            BitmapSource result = Imaging.CreateBitmapSourceFromHIcon(ico.Handle, new Int32Rect(0, 0, ico.Width, ico.Height), BitmapSizeOptions.FromWidthAndHeight(ico.Width, ico.Height));
+            return result;
+        }
+    }
+
+    public class RDCommand : ICommand
+    {
+        public RDCommand(string sMacro)
+        {
+            this.m_sMacro = sMacro;
+        }
+
+        private string m_sMacro
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// Always enabled, so CanExecuteChanged is never raised here.
+        /// </summary>
+        public bool CanExecute(object parameter)
+        {
+            return true;
+        }
+
+        public event EventHandler CanExecuteChanged;
+
+        public void Execute(object parameter)
+        {
+            // Macros are matched by ordinal prefix; any other prefix does nothing.
+            if (this.m_sMacro.StartsWith("_BROWSER", StringComparison.Ordinal))
+            {
+                string remove = this.m_sMacro.Remove(0, this.m_sMacro.IndexOf(" ", StringComparison.Ordinal) + 1);
+                Process.Start(new ProcessStartInfo
+                {
+                    UseShellExecute = true,
+                    FileName = remove
+                });
+                return;
+            }
+            if (this.m_sMacro.StartsWith("_IABOUT", StringComparison.Ordinal))
+            {
+                Utilities.AeciAppFrameUtil.showAboutDlg();
+            }
+        }
+    }
+}
