@@ -14,7 +14,7 @@ namespace Autodesk.AutoCAD.Runtime
         public static RegistryKey CurrentUser { get; } = new RegistryKey(Microsoft.Win32.Registry.CurrentUser);
     }
 
-    public class RegistryKey
+    public class RegistryKey : System.IDisposable
     {
         private readonly Microsoft.Win32.RegistryKey key;
 
@@ -32,6 +32,11 @@ namespace Autodesk.AutoCAD.Runtime
         public object GetValue(string name, object defaultValue)
         {
             return this.key.GetValue(name, defaultValue);
+        }
+
+        public void Dispose()
+        {
+            this.key.Dispose();
         }
     }
 }

@@ -194,6 +194,7 @@ namespace Autodesk.RasterDesign.RibbonRes
                 if (registryKey != null)
                 {
                     string text = registryKey.GetValue("LOADER", "") as string;
+                    registryKey.Dispose();
                     if (!string.IsNullOrEmpty(text))
                     {
                         // Keeps the folder of the LOADER path, backslash included, and adds the
