@@ -100,24 +100,24 @@ namespace Autodesk.RasterDesign.RibbonRes
         public static void LoadHelpMenu()
         {
             itemRoot = new RibbonMenuItem();
-            RibbonMenuItem ribbonMenuItem = new RibbonMenuItem();
-            RibbonMenuItem ribbonMenuItem2 = new RibbonMenuItem();
-            RibbonMenuItem ribbonMenuItem3 = new RibbonMenuItem();
-            itemRoot.Items.Add(ribbonMenuItem);
-            itemRoot.Items.Add(ribbonMenuItem2);
-            itemRoot.Items.Add(ribbonMenuItem3);
+            RibbonMenuItem itemHelp = new RibbonMenuItem();
+            RibbonMenuItem itemHomePage = new RibbonMenuItem();
+            RibbonMenuItem itemAbout = new RibbonMenuItem();
+            itemRoot.Items.Add(itemHelp);
+            itemRoot.Items.Add(itemHomePage);
+            itemRoot.Items.Add(itemAbout);
             // Must run before the Text assignments below, which read these fields.
             LoadResString();
             itemRoot.Text = sTextRoot;
-            ribbonMenuItem.Text = sTextHelp;
-            ribbonMenuItem2.Text = sTextHomePage;
-            ribbonMenuItem3.Text = sTextAbout;
+            itemHelp.Text = sTextHelp;
+            itemHomePage.Text = sTextHomePage;
+            itemAbout.Text = sTextAbout;
             itemRoot.ToolTip = "";
-            ribbonMenuItem.ToolTip = "";
-            ribbonMenuItem2.ToolTip = "";
-            ribbonMenuItem3.ToolTip = "";
-            ribbonMenuItem.Image = getImageByIcon(Ribbon.RibbonResource.AeciHelp16);
-            ribbonMenuItem.LargeImage = getImageByIcon(Ribbon.RibbonResource.AeciHelp32);
+            itemHelp.ToolTip = "";
+            itemHomePage.ToolTip = "";
+            itemAbout.ToolTip = "";
+            itemHelp.Image = getImageByIcon(Ribbon.RibbonResource.AeciHelp16);
+            itemHelp.LargeImage = getImageByIcon(Ribbon.RibbonResource.AeciHelp32);
             // A missing or relative help path leaves the item without a HelpSource instead of
             // failing the whole load.
             try
@@ -125,8 +125,7 @@ namespace Autodesk.RasterDesign.RibbonRes
                 string helpDocPath = getHelpDocPath();
                 if (!string.IsNullOrEmpty(helpDocPath))
                 {
-                    Uri helpSource = new Uri(helpDocPath);
-                    ribbonMenuItem.HelpSource = helpSource;
+                    itemHelp.HelpSource = new Uri(helpDocPath);
                 }
             }
             catch (Exception)
@@ -134,12 +133,10 @@ namespace Autodesk.RasterDesign.RibbonRes
             }
             // RDCommand dispatches on the leading word; the text after the first space is opened
             // as the link.
-            RDCommand commandHandler = new RDCommand("_BROWSER http://www.vendor.example/rasterdesignuser ");
-            ribbonMenuItem2.CommandHandler = commandHandler;
-            ribbonMenuItem2.Image = getImageByIcon(Ribbon.RibbonResource.AeciWww16);
-            ribbonMenuItem2.LargeImage = getImageByIcon(Ribbon.RibbonResource.AeciWww32);
-            RDCommand commandHandler2 = new RDCommand("_IABOUT ");
-            ribbonMenuItem3.CommandHandler = commandHandler2;
+            itemHomePage.CommandHandler = new RDCommand("_BROWSER http://www.vendor.example/rasterdesignuser ");
+            itemHomePage.Image = getImageByIcon(Ribbon.RibbonResource.AeciWww16);
+            itemHomePage.LargeImage = getImageByIcon(Ribbon.RibbonResource.AeciWww32);
+            itemAbout.CommandHandler = new RDCommand("_IABOUT ");
         }
 
         public static void AddMenuItemToAppFrame()
