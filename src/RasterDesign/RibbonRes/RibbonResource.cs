@@ -150,27 +150,27 @@ namespace Autodesk.RasterDesign.RibbonRes
             }
             // Scans from the end for the last separator and inserts before it; with none, appends.
             // Example: [A, Sep, B] puts the entry at 1, giving [A, Entry, Line, Sep, B].
-            int num = items.Count;
-            bool flag = false;
-            while (num > 0)
+            int index = items.Count;
+            bool foundSeparator = false;
+            while (index > 0)
             {
-                num--;
-                if (items[num] is RibbonSeparator)
+                index--;
+                if (items[index] is RibbonSeparator)
                 {
-                    flag = true;
+                    foundSeparator = true;
                     break;
                 }
             }
-            if (!flag)
+            if (!foundSeparator)
             {
-                num = items.Count;
+                index = items.Count;
             }
-            items.Insert(num, itemRoot);
-            RibbonSeparator item = new RibbonSeparator
+            items.Insert(index, itemRoot);
+            RibbonSeparator separator = new RibbonSeparator
             {
                 SeparatorStyle = RibbonSeparatorStyle.Line
             };
-            items.Insert(num + 1, item);
+            items.Insert(index + 1, separator);
         }
 
         private static void LoadResString()
