@@ -190,16 +190,15 @@ namespace Autodesk.RasterDesign.RibbonRes
                 RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(subKeyName, false);
                 if (registryKey != null)
                 {
-                    string text = registryKey.GetValue("LOADER", "") as string;
+                    string loaderPath = registryKey.GetValue("LOADER", "") as string;
                     registryKey.Dispose();
-                    if (!string.IsNullOrEmpty(text))
+                    if (!string.IsNullOrEmpty(loaderPath))
                     {
                         // Keeps the folder of the LOADER path, backslash included, and adds the
                         // help file: "C:\A\B\x.dll" gives "C:\A\B\Help\ard_main.chm". With no
                         // backslash the folder is empty, and the relative result makes new Uri
                         // throw in LoadHelpMenu.
-                        text = Path.Combine(text.Substring(0, text.LastIndexOf("\\", StringComparison.Ordinal) + 1), "Help\\ard_main.chm");
-                        return text;
+                        return Path.Combine(loaderPath.Substring(0, loaderPath.LastIndexOf("\\", StringComparison.Ordinal) + 1), "Help\\ard_main.chm");
                     }
                 }
                 return "";
@@ -213,8 +212,7 @@ namespace Autodesk.RasterDesign.RibbonRes
         private static BitmapSource getImageByIcon(System.Drawing.Icon ico)
         {
             // Converts at the icon's own size, so the 16 and 32 resources keep their pixel sizes.
-            BitmapSource result = Imaging.CreateBitmapSourceFromHIcon(ico.Handle, new Int32Rect(0, 0, ico.Width, ico.Height), BitmapSizeOptions.FromWidthAndHeight(ico.Width, ico.Height));
-            return result;
+            return Imaging.CreateBitmapSourceFromHIcon(ico.Handle, new Int32Rect(0, 0, ico.Width, ico.Height), BitmapSizeOptions.FromWidthAndHeight(ico.Width, ico.Height));
         }
     }
 
