@@ -244,11 +244,11 @@ namespace Autodesk.RasterDesign.RibbonRes
             // Macros are matched by ordinal prefix; any other prefix does nothing.
             if (this.m_sMacro.StartsWith("_BROWSER", StringComparison.Ordinal))
             {
-                string remove = this.m_sMacro.Remove(0, this.m_sMacro.IndexOf(" ", StringComparison.Ordinal) + 1);
+                string link = this.m_sMacro.Remove(0, this.m_sMacro.IndexOf(" ", StringComparison.Ordinal) + 1);
                 Process.Start(new ProcessStartInfo
                 {
                     UseShellExecute = true,
-                    FileName = remove
+                    FileName = link
                 });
                 return;
             }
